@@ -13,9 +13,10 @@ namespace SEParser.Tests
             Enumerable.Range(1, 9).Select(i => "http://site" + i + ".example/ coffee").ToArray();
 
         /// <summary>
-        /// Serves the pages on a free loopback port and asks GetRank as a user does, 5 results a page.
+        /// Serves the pages on a free loopback port and asks GetRank as a user does, 5 results a page;
+        /// two pages by default, so rank 7 lies on the last page read.
         /// </summary>
-        static int Rank(string[] pages, string domain, string keyword, int maxPages = 3)
+        static int Rank(string[] pages, string domain, string keyword, int maxPages = 2)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
