@@ -54,13 +54,13 @@ namespace SearchEngine
             int num = int.Parse(query["num"] ?? "10");
             int start = int.Parse(query["start"] ?? "0");
             var html = new StringBuilder("<html><body>\n");
-            foreach (string line in pageLines.Where(l => l.Trim().Length > 0)
-                .Where(l => words.All(Words(l.Substring(l.IndexOf(' ') + 1)).Contains))
+            // Each page splits once into its URL and its text.
+            foreach (string[] page in pageLines.Select(l => l.Split(' ', 2))
+                .Where(p => p.Length == 2 && words.All(Words(p[1]).Contains))
                 .Skip(start).Take(num))
             {
-                int space = line.IndexOf(' ');
-                html.Append("<h3 class=\"r\"><a href=\"" + WebUtility.HtmlEncode(line.Substring(0, space))
-                    + "\">" + WebUtility.HtmlEncode(line.Substring(space + 1)) + "</a></h3>\n");
+                html.Append("<h3 class=\"r\"><a href=\"" + WebUtility.HtmlEncode(page[0])
+                    + "\">" + WebUtility.HtmlEncode(page[1]) + "</a></h3>\n");
             }
             byte[] body = Encoding.UTF8.GetBytes(html.Append("</body></html>\n").ToString());
             context.Response.ContentType = "text/html; charset=utf-8";
