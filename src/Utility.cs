@@ -14,12 +14,17 @@ namespace SEParser
             oRequest.Accept = "*/*";
             WebResponse oResponse = oRequest.GetResponse();
             StreamReader r = new StreamReader(oResponse.GetResponseStream());
-            string s = r.ReadToEnd();
-
-            //Dispose the objects
-            r.Dispose();
-            oResponse.Close();
-            return s;
+            try
+            {
+                string s = r.ReadToEnd();
+                return s;
+            }
+            finally
+            {
+                //Dispose the objects
+                r.Dispose();
+                oResponse.Close();
+            }
         }
         /// <summary>
         /// Reads numbered local sample pages in place of live results, used by GetRank's test mode.
