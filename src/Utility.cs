@@ -16,8 +16,7 @@ namespace SEParser
             StreamReader r = new StreamReader(oResponse.GetResponseStream());
             try
             {
-                string s = r.ReadToEnd();
-                return s;
+                return r.ReadToEnd();
             }
             finally
             {
